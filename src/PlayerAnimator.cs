@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityAtoms.BaseAtoms;
+
+public class PlayerAnimator : MonoBehaviour
+{
+    public Animator Anim;
+    public AnimationVariablesSO Variables;
+
+    private void OnEnable() 
+    {
+        Variables.SpeedVariable.Changed.Register(UpdateAnimSpeedValue);
+        Variables.FlatMovementVariable.Changed.Register(UpdateAnimMovementDirectionValues);
+        Variables.IsInAirVariable.Changed.Register(UpdateAnimIsInAirValue);
+        Variables.IsCrouchingVariable.Changed.Register(UpdateAnimCrouchValue);
+        Variables.FaceDirectionVariable.Changed.Register(UpdateAnimFaceDirectionValue);
+    }
+
+    void UpdateAnimIsInAirValue(bool value)
+    {
+        if(value == true)
+        {
+            Anim.Play("infantry_jump_1_start");
+            Anim.SetBool("IsInAir", true);
+        }
+        else
+        {
+            Anim.SetBool("IsInAir", false);
+        }
+    }
+
+    void UpdateAnimMovementDirectionValues(Vector2 value)
+    {
+        Anim.SetFloat("MovementDirectionX", value.x);
+        Anim.SetFloat("MovementDirectionY", value.y);
+    }
+
+    void UpdateAnimSpeedValue(float value)
+    {
+        Anim.SetFloat("Speed", value);
+    }
+
+    void UpdateAnimCrouchValue(bool value)
+    {
+        Anim.SetBool("IsCrouching", value);
+    }
+
+    void UpdateAnimFaceDirectionValue(bool value)
+    {
+        Anim.SetBool("FaceDirection", value);
+    }
+}
