@@ -1,4 +1,4 @@
-// The start: turns lines typed on standard input into device input or calls, and prints what each changed.
+// The start: turns lines on standard input into device input or calls, and prints what each changed.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -15,7 +15,7 @@ while ((line = Console.ReadLine()) != null)
     {
         Console.WriteLine(Run(w));
     }
-    catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+    catch (Exception e) when (e is FormatException or IndexOutOfRangeException)
     {
         Console.WriteLine($"unknown command: {line}");
     }
@@ -71,7 +71,7 @@ string Run(string[] w)
         case "rock":
             bool ignored = w.Length > 5 && w[5] == "ignored";
             scene.Rock(At(), F(4), ignored);
-            return $"rock at {At()}, radius {F(4):F2}, ignored by the camera: {ignored}";
+            return $"rock at {At()}, radius {F(4):F2}, ignored: {ignored}";
         case "follow":
             scene.Follow(At());
             return $"camera follows {At()}";

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
-// Unity's part: builds the scene as Unity's files would, sends Unity's messages in order and runs frames.
+// Unity's part: builds the scene as Unity's files would, sends its messages in order and runs frames.
 public class Scene
 {
     public readonly Camera Camera = new GameObject().AddComponent<Camera>();
@@ -71,10 +71,8 @@ public class Scene
         }
     }
 
-    public void Fire(string action, InputActionPhase phase, object value)
-    {
+    public void Fire(string action, InputActionPhase phase, object value) =>
         Input.InputActions.FindAction(action).Trigger(phase, value);
-    }
 
     // Performed for the next frame, canceled after it.
     public void Move(string action, Vector2 value)

@@ -15,6 +15,15 @@ public class PlayerAnimator : MonoBehaviour
         Variables.FaceDirectionVariable.Changed.Register(UpdateAnimFaceDirectionValue);
     }
 
+    void OnDisable()
+    {
+        Variables.SpeedVariable.Changed.Unregister(UpdateAnimSpeedValue);
+        Variables.FlatMovementVariable.Changed.Unregister(UpdateAnimMovementDirectionValues);
+        Variables.IsInAirVariable.Changed.Unregister(UpdateAnimIsInAirValue);
+        Variables.IsCrouchingVariable.Changed.Unregister(UpdateAnimCrouchValue);
+        Variables.FaceDirectionVariable.Changed.Unregister(UpdateAnimFaceDirectionValue);
+    }
+
     void UpdateAnimIsInAirValue(bool value)
     {
         if(value == true)

@@ -1,4 +1,4 @@
-// A stand-in for Unity's Input System, not its code. The host, as the device, warps the pointer and triggers actions.
+// A stand-in for Unity's Input System, not its code; the host plays the device.
 using System;
 using System.Collections.Generic;
 

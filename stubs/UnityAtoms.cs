@@ -1,4 +1,4 @@
-// A stand-in for Unity Atoms' base atoms, not its code: events and variables held in ScriptableObjects.
+// A stand-in for Unity Atoms' base atoms, not its code: events and variables.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,11 +15,7 @@ public class AtomEvent<T> : ScriptableObject
     public void Unregister(Action<T> del) => listeners -= del;
     public void Unregister(Action del) => plainListeners -= del;
 
-    public void UnregisterAll()
-    {
-        listeners = null;
-        plainListeners = null;
-    }
+    public void UnregisterAll() => (listeners, plainListeners) = (null, null);
 
     public void Raise(T item)
     {

@@ -10,7 +10,7 @@ public class Object
 {
     public static implicit operator bool(Object o) => o is not null;
 
-    // The host sends Unity's messages (Awake, Update, ...) through this.
+    // The host sends Unity's messages through this.
     public void SendMessage(string methodName) =>
         GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
 }
@@ -48,7 +48,7 @@ public class Transform : Component
 
 public class Camera : Component
 {
-    // The one made last: a new scene replaces the one before.
+    // The one made last: a new scene replaces the old.
     public static Camera main { get; private set; }
 
     public Camera() => main = this;
@@ -123,7 +123,7 @@ public struct Vector2
 
     public Vector2(float x, float y) => (this.x, this.y) = (x, y);
 
-    public static Vector2 zero => new Vector2(0f, 0f);
+    public static Vector2 zero => default;
     public override string ToString() => $"({x:F2}, {y:F2})";
 }
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 
-// One class: its tests share the engine's statics, so they run one at a time.
+// One class, so that the tests, sharing the engine's statics, run in turn.
 public class SceneTests
 {
     private readonly Scene scene = new Scene();
@@ -31,6 +31,8 @@ public class SceneTests
         variables.IsInAirVariable.Value = true;
         Assert.Equal("infantry_jump_1_start", scene.PlayerAnimator.Anim.State);
         variables.IsInAirVariable.Value = false;
+        scene.PlayerAnimator.SendMessage("OnDisable");
+        variables.SpeedVariable.Value = 3f;
         Assert.Equal(new Dictionary<string, object> { ["Speed"] = 2f, ["MovementDirectionX"] = 1f, ["MovementDirectionY"] = -1f,
             ["IsCrouching"] = true, ["FaceDirection"] = true, ["IsInAir"] = false }, scene.PlayerAnimator.Anim.Parameters);
     }
@@ -95,7 +97,7 @@ public class SceneTests
         scene.Rock(new Vector3(0f, 0f, -3f), 0.5f, false);
         scene.Frames(1);
         Assert.Equal(-2.3f, Camera.position.z, 0.01f);
-        // Zooming while obstructed starts from where the camera is.
+        // Zooming while obstructed starts from the camera.
         scene.Move("MouseScroll", new Vector2(0f, -0.2f));
         scene.Frames(1);
         Assert.Equal(3.3f, scene.PlayerCamera.TargetDistance, 0.01f);
