@@ -153,15 +153,6 @@ public class PlayerCamera : MonoBehaviour
                     }
                 }
 
-                for (int j = 0; j < IgnoredColliders.Count; j++)
-                {
-                    if (IgnoredColliders[j] == _obstructions[i].collider)
-                    {
-                        isIgnored = true;
-                        break;
-                    }
-                }
-
                 if (!isIgnored && _obstructions[i].distance < closestHit.distance && _obstructions[i].distance > 0)
                 {
                     closestHit = _obstructions[i];
