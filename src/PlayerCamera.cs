@@ -49,7 +49,7 @@ public class PlayerCamera : MonoBehaviour
     private float _targetVerticalAngle;
     private Vector3 _currentFollowPosition;
 
-    private RaycastHit[] _obstructions = new RaycastHit[32];
+    private RaycastHit[] _obstructions = new RaycastHit[MaxObstructions];
     private const int MaxObstructions = 32;
     private int _obstructionCount;
 
@@ -93,7 +93,7 @@ public class PlayerCamera : MonoBehaviour
 
             if (Input.RightMouseButtonDownVariable.Value || Input.LeftMouseButtonDownVariable.Value)
             {
-                lookInputVector = new Vector2(Input.MouseDeltaVariable.Value.x, Input.MouseDeltaVariable.Value.y);
+                lookInputVector = Input.MouseDeltaVariable.Value;
             }
 
             Vector3 planarDirection = CameraPlanarDirection.Value;
@@ -121,7 +121,7 @@ public class PlayerCamera : MonoBehaviour
 
             Transform.rotation = targetRotation;
 
-            if (_distanceIsObstructed && Mathf.Abs(-Input.MouseScrollVariable.Value.y) > 0f)
+            if (_distanceIsObstructed && Mathf.Abs(Input.MouseScrollVariable.Value.y) > 0f)
             {
                 TargetDistance = _currentDistance;
             }
